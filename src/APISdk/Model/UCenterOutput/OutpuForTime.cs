@@ -1,0 +1,10 @@
+namespace PrinoVio.APISdk.Model.UCenterOutput
+{
+    public class OutpuForTime : OutputBase
+    {
+        /// <summary>
+        /// 服务器时间
+        /// </summary>
+        public string ServerDateTime = "";
+    }
+}

@@ -1,0 +1,10 @@
+namespace PrinoVio.APISdk.Model.UCenterOutput
+{
+    public class OutputForCheckLoginSN : OutputBase
+    {       
+        /// <summary>
+        /// 用户ID
+        /// </summary>
+        public string UserID = "0";
+    }
+}

@@ -1,0 +1,6 @@
+namespace PrinoVio.APISdk.Model.UCenterOutput
+{
+    public class OutputForGetOnlineSoft : OutputBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace PrinoVio.APISdk.Model.UCenterOutput
+{
+    public class OutputForGetSoftIdOfSeries : OutputBase
+    {
+        public string CurrSoftID = "";
+    }
+}
