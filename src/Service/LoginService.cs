@@ -236,7 +236,7 @@ namespace PrinoVio.Service
         {
             try
             {
-                OutputForCheckUserOnLine result = apiWrapper.CheckUserOnLine(UserName, Password, iSoftID);
+                OutputForCheckOnLine result = apiWrapper.CheckUserOnLine(UserName, Password, iSoftID);
 
                 return result.ExcuteCode;
             }
