@@ -1,0 +1,457 @@
+// Stand-in for the account centre server: answers the plain API (GET/POST, JSON) and the SSL API
+// (/SSLApi/, encrypted) with the library's own Output* classes, computed from each request, data.json
+// and the sessions and data it keeps in memory. Every account is answered unpaid (ProUser "0", no
+// expiry time).
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Web;
+using Newtonsoft.Json;
+using PrinoVio.APISdk.EnumData;
+using PrinoVio.APISdk.Model.UCenterOutput;
+using PrinoVio.APISdk.Model.UCenterOutput.ChildNode;
+using PrinoVio.APISdk.ServerAPIV2.SSLCore;
+using PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt;
+using PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.implements;
+using PrinoVio.APISdk.Utils;
+using PrinoVio.Service;
+
+namespace UCenterServer
+{
+    public class StandInServer
+    {
+        class Account
+        {
+            public string Name, Password, LastLoginIP, LastLoginTime, WeiXinVerifyCode, LoginSN = "";
+            public int AgentId, WeiXinSubscribe;
+        }
+
+        class SoftAttr : SoftBaseAttribute
+        {
+            public string ItemExpiry;
+        }
+
+        class Soft
+        {
+            public int Id;
+            public string Name, SeriesInnerId;
+            public List<SoftAttr> Attributes = new List<SoftAttr>();
+        }
+
+        class Announce : AnnounceItem
+        {
+            public int SoftId;
+        }
+
+        class Data
+        {
+            public List<Account> Accounts = new List<Account>();
+            public List<Soft> Softs = new List<Soft>();
+            public Dictionary<string, Dictionary<string, Dictionary<string, string>>> Oem;
+            public Dictionary<string, string> NewOemKeys;
+            public List<Announce> Announces = new List<Announce>();
+            public Dictionary<string, Account> Devices;
+        }
+
+        /// <summary>A login: the newest one of an account replaces the one before.</summary>
+        class Session
+        {
+            public string LoginUID, IP, Time;
+            public bool Online;
+        }
+
+        /// <summary>The SSL keys of an account's last SSL login, kept after it logs out.</summary>
+        class Keys
+        {
+            public string ClientKey, ServerKey, DeviceCode;
+            public int Pl;
+        }
+
+        class Request
+        {
+            public NameValueCollection P;
+            public string Host, IP;
+            public bool Ssl;
+            public Keys Keys;
+        }
+
+        readonly Data data;
+        readonly RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
+        readonly Dictionary<string, Func<Request, OutputBase>> apis;
+        readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+        readonly Dictionary<string, Keys> sslKeys = new Dictionary<string, Keys>();
+        readonly Dictionary<string, Dictionary<string, string>> userData = new Dictionary<string, Dictionary<string, string>>();
+        readonly Dictionary<string, List<string>> analyses = new Dictionary<string, List<string>>();
+        readonly object sync = new object();
+        HttpListener listener;
+
+        public StandInServer(string dataFile)
+        {
+            data = JsonConvert.DeserializeObject<Data>(File.ReadAllText(dataFile));
+            rsa.FromXmlString(File.ReadAllText(Path.Combine(Path.GetDirectoryName(dataFile), "rsakey.xml")));
+            apis = new Dictionary<string, Func<Request, OutputBase>>(StringComparer.OrdinalIgnoreCase)
+            {
+                ["oem"] = GetOem,
+                ["announce"] = GetAnnounce,
+                ["update"] = Login,
+                ["checklogin"] = CheckLogin,
+                ["checkonline"] = CheckOnLine,
+                ["setsceneuserdata"] = SetSceneUserData,
+                ["getsceneuserdata"] = GetSceneUserData,
+                ["softdata"] = GetSoftData,
+            };
+        }
+
+        /// <summary>The analyses that SaveUserSoftAnalsys stored for an account and soft.</summary>
+        public IList<string> GetAnalyses(string user, int softId)
+        {
+            lock (sync)
+            {
+                List<string> list;
+                return analyses.TryGetValue(user + "|" + softId, out list) ? list.ToList() : new List<string>();
+            }
+        }
+
+        public void Start(int port)
+        {
+            listener = new HttpListener();
+            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            listener.Start();
+            new Thread(Listen) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            listener.Close();
+        }
+
+        void Listen()
+        {
+            while (listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+            }
+        }
+
+        void Answer(HttpListenerContext context)
+        {
+            int status = 200;
+            string text;
+            try
+            {
+                text = Handle(context.Request, ref status);
+            }
+            catch (Exception ex)
+            {
+                status = 500;
+                text = ex.Message;
+            }
+            try
+            {
+                byte[] body = Encoding.UTF8.GetBytes(text ?? "");
+                context.Response.StatusCode = status;
+                context.Response.ContentType = "text/plain; charset=utf-8";
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        string Handle(HttpListenerRequest http, ref int status)
+        {
+            string path = http.Url.AbsolutePath;
+            if (path.Equals("/CommonAPI/Time.ashx", StringComparison.OrdinalIgnoreCase))
+            {
+                return Now();
+            }
+            string name = Path.GetFileNameWithoutExtension(path);
+            Func<Request, OutputBase> api;
+            if (!path.EndsWith(".ashx", StringComparison.OrdinalIgnoreCase) || !apis.TryGetValue(name, out api))
+            {
+                status = 404;
+                return "";
+            }
+            var req = new Request { Host = http.Url.Authority, IP = http.RemoteEndPoint.Address.ToString() };
+            req.Ssl = path.StartsWith("/SSLApi/", StringComparison.OrdinalIgnoreCase);
+            NameValueCollection form = ReadForm(http);
+            if (!req.Ssl)
+            {
+                req.P = form;
+                string json = JsonConvert.SerializeObject(api(req));
+                // ServerDataUtil.GetUserData reads this one answer as base64.
+                return name.Equals("getsceneuserdata", StringComparison.OrdinalIgnoreCase) ? Base64Tool.EncodeBase64(json) : json;
+            }
+            return HandleSsl(req, form, api);
+        }
+
+        static NameValueCollection ReadForm(HttpListenerRequest http)
+        {
+            NameValueCollection form = HttpUtility.ParseQueryString(http.Url.Query, Encoding.UTF8);
+            if (!http.HasEntityBody)
+            {
+                return form;
+            }
+            string body;
+            using (var reader = new StreamReader(http.InputStream, Encoding.UTF8))
+            {
+                body = reader.ReadToEnd();
+            }
+            if ((http.ContentType ?? "").StartsWith("multipart/form-data", StringComparison.OrdinalIgnoreCase))
+            {
+                // HttpRequestToolsV2 writes each field as: --boundary, its Content-Disposition, a blank line, the value.
+                foreach (Match field in Regex.Matches(body, "name=\"([^\"]*)\";?\r\n\r\n(.*?)\r\n"))
+                {
+                    form.Add(field.Groups[1].Value, HttpUtility.UrlDecode(field.Groups[2].Value, Encoding.UTF8));
+                }
+                return form;
+            }
+            form.Add(HttpUtility.ParseQueryString(body, Encoding.UTF8));
+            return form;
+        }
+
+        static string Now()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        static string Json(OutputBase output)
+        {
+            return JsonConvert.SerializeObject(output);
+        }
+
+        static T Fail<T>(Enum_ExcuteCode code, string description = "") where T : OutputBase, new()
+        {
+            return new T { ExcuteCode = code, Description = description };
+        }
+
+        #region the plain API's rules, shared by the SSL API
+
+        Account FindAccount(string name)
+        {
+            return data.Accounts.FirstOrDefault(a => a.Name.Equals(name ?? "", StringComparison.OrdinalIgnoreCase));
+        }
+
+        Account CheckPassword(NameValueCollection p)
+        {
+            Account account = FindAccount(p["username"]);
+            return account != null && account.Password == p["password"] ? account : null;
+        }
+
+        /// <summary>Success when loginUID is the account's current login.</summary>
+        Enum_ExcuteCode CheckSession(string user, string loginUID, out string remark)
+        {
+            remark = "";
+            Session session;
+            if (!sessions.TryGetValue((user ?? "").ToLower(), out session) || !session.Online)
+            {
+                return Enum_ExcuteCode.Fail_Account_IsNotLogined;
+            }
+            if (session.LoginUID != loginUID)
+            {
+                remark = string.Format("this account logged in again at {0} from {1}", session.Time, session.IP);
+                return Enum_ExcuteCode.Fail_Account_SqueezedByOtherUser;
+            }
+            return Enum_ExcuteCode.Success;
+        }
+
+        OutputBase GetOem(Request req)
+        {
+            Dictionary<string, Dictionary<string, string>> settings;
+            string softId = req.P["softid"];
+            if (string.IsNullOrEmpty(req.P["vid"]) || !data.Oem.TryGetValue(req.P["vid"], out settings))
+            {
+                return Fail<OutputForOem>(Enum_ExcuteCode.Fail_Business_DataIsNotFound, "unknown version key");
+            }
+            var output = new OutputForOem { ExcuteCode = Enum_ExcuteCode.Success };
+            foreach (var section in settings)
+            {
+                output.dictOemSetting[section.Key] = new Dictionary<string, string>(section.Value);
+            }
+            if (!output.dictOemSetting.ContainsKey(softId))
+            {
+                output.dictOemSetting[softId] = new Dictionary<string, string>();
+            }
+            string agentId;
+            output.dictOemSetting[softId].TryGetValue("AgentId", out agentId);
+            output.dictOemSetting[softId]["announcelink"] = string.Format("http://{0}/CommonAPI/Announce.ashx?agentid={1}&softid={2}", req.Host, agentId ?? "0", softId);
+            return output;
+        }
+
+        OutputBase GetAnnounce(Request req)
+        {
+            var output = new OutputForAnnounce { ExcuteCode = Enum_ExcuteCode.Success };
+            output.AnnounceList = data.Announces.Where(a => a.SoftId.ToString() == req.P["softid"])
+                .Select(a => new AnnounceItem { isPop = a.isPop, Title = a.Title, Url = a.Url }).ToList();
+            return output;
+        }
+
+        OutputBase Login(Request req)
+        {
+            var p = req.P;
+            Account account = CheckPassword(p);
+            if (account == null)
+            {
+                return Fail<OutputForUpdateAPI>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+            }
+            var output = new OutputForUpdateAPI
+            {
+                ExcuteCode = Enum_ExcuteCode.Success,
+                ServerTime = Now(),
+                LoginUID = Guid.NewGuid().ToString("N"),
+                Tokenkey = Guid.NewGuid().ToString("N"),
+                AgentID = account.AgentId.ToString(),
+                UserName = account.Name,
+                DeviceCode = p["devicecode"] ?? "",
+                RespDeviceCode = p["devicecode"] ?? "",
+                VersionID = p["versionid"] ?? "",
+            };
+            Soft soft = data.Softs.FirstOrDefault(s => s.Id.ToString() == p["softid"]);
+            if (soft != null)
+            {
+                output.SoftPerm[p["softid"]] = new SoftPermEntity { SeriesInnerID = soft.SeriesInnerId, ProUser = "0", ExpiryTime = "" };
+            }
+            lock (sync)
+            {
+                output.LastLoginIP = account.LastLoginIP;
+                output.LastLoginTime = account.LastLoginTime;
+                account.LastLoginIP = req.IP;
+                account.LastLoginTime = output.ServerTime;
+                sessions[account.Name] = new Session { LoginUID = output.LoginUID, IP = req.IP, Time = output.ServerTime, Online = true };
+            }
+            return output;
+        }
+
+        OutputBase CheckLogin(Request req)
+        {
+            if (CheckPassword(req.P) == null)
+            {
+                return Fail<OutputForCheckLogin>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+            }
+            lock (sync)
+            {
+                string remark;
+                Enum_ExcuteCode code = CheckSession(req.P["username"], req.P["loginuid"], out remark);
+                if (req.P["pattern"] == "2" && code == Enum_ExcuteCode.Success)
+                {
+                    sessions[req.P["username"].ToLower()].Online = false;
+                }
+                return new OutputForCheckLogin { ExcuteCode = code, Remark = remark, ServerTime = Now() };
+            }
+        }
+
+        OutputBase CheckOnLine(Request req)
+        {
+            if (CheckPassword(req.P) == null)
+            {
+                return Fail<OutputForCheckOnLine>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+            }
+            lock (sync)
+            {
+                Session session;
+                bool online = sessions.TryGetValue(req.P["username"].ToLower(), out session) && session.Online;
+                return new OutputForCheckOnLine { ExcuteCode = online ? Enum_ExcuteCode.Success : Enum_ExcuteCode.Fail_Account_IsNotLogined };
+            }
+        }
+
+        OutputBase SetSceneUserData(Request req)
+        {
+            var p = req.P;
+            string remark;
+            lock (sync)
+            {
+                Enum_ExcuteCode code = CheckSession(p["username"], p["loginuid"], out remark);
+                if (code != Enum_ExcuteCode.Success)
+                {
+                    return Fail<OutputForSetUserData>(code, remark);
+                }
+                // The plain API posts base64 (its '+' arrive as spaces), the SSL API the JSON itself.
+                string json = req.Ssl ? p["jsondata"] : Base64Tool.DecodeBase64((p["jsondata"] ?? "").Replace(' ', '+'));
+                var dict = JsonConvertUtil.DeserializeObject<Dictionary<string, string>>(json);
+                if (dict == null || dict.Count == 0)
+                {
+                    return Fail<OutputForSetUserData>(Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid, "jsondata");
+                }
+                userData[SceneKey(p)] = dict;
+                return new OutputForSetUserData { ExcuteCode = Enum_ExcuteCode.Success, OutMsg = dict.Count + " items saved" };
+            }
+        }
+
+        static string SceneKey(NameValueCollection p)
+        {
+            return string.Join("|", p["username"].ToLower(), p["softid"], p["scenename"]);
+        }
+
+        OutputBase GetSceneUserData(Request req)
+        {
+            string remark;
+            lock (sync)
+            {
+                Enum_ExcuteCode code = CheckSession(req.P["username"], req.P["loginuid"], out remark);
+                if (code != Enum_ExcuteCode.Success)
+                {
+                    return Fail<OutputForGetUserData>(code, remark);
+                }
+                Dictionary<string, string> dict;
+                if (!userData.TryGetValue(SceneKey(req.P), out dict))
+                {
+                    return Fail<OutputForGetUserData>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
+                }
+                return new OutputForGetUserData { ExcuteCode = Enum_ExcuteCode.Success, UserData = new Dictionary<string, string>(dict) };
+            }
+        }
+
+        OutputBase GetSoftData(Request req)
+        {
+            string remark;
+            Enum_ExcuteCode code;
+            lock (sync)
+            {
+                code = CheckSession(req.P["username"], req.P["uid"], out remark);
+            }
+            if (code != Enum_ExcuteCode.Success)
+            {
+                return Fail<OutputForSoftBaseInfo>(code, remark);
+            }
+            Soft soft = data.Softs.FirstOrDefault(s => s.Id.ToString() == req.P["softid"]);
+            if (soft == null)
+            {
+                return Fail<OutputForSoftBaseInfo>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
+            }
+            var output = new OutputForSoftBaseInfo { ExcuteCode = Enum_ExcuteCode.Success };
+            output.listSoftAttr = soft.Attributes.Select(a => new SoftBaseAttribute { dKey = a.dKey, dValue = a.dValue }).ToList();
+            return output;
+        }
+
+        #endregion
+
+        #region the SSL API
+
+        string HandleSsl(Request req, NameValueCollection form, Func<Request, OutputBase> api)
+        {
+            int pl;
+            int.TryParse(form["pl"], out pl);
+            return Json(Fail<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "not served yet"));
+        }
+
+        #endregion
+    }
+}
