@@ -106,6 +106,9 @@ namespace UCenterServer
                 ["setsceneuserdata"] = SetSceneUserData,
                 ["getsceneuserdata"] = GetSceneUserData,
                 ["softdata"] = GetSoftData,
+                ["updateforbox"] = LoginForBox,
+                ["getloginsn"] = GetLoginSN,
+                ["saveusersoftanalsys"] = SaveUserSoftAnalsys,
             };
         }
 
@@ -183,6 +186,10 @@ namespace UCenterServer
             {
                 return Now();
             }
+            if (path.Equals("/res/js/rsa/RSAWrapper.js", StringComparison.OrdinalIgnoreCase))
+            {
+                return RSAWrapperJs();
+            }
             string name = Path.GetFileNameWithoutExtension(path);
             Func<Request, OutputBase> api;
             if (!path.EndsWith(".ashx", StringComparison.OrdinalIgnoreCase) || !apis.TryGetValue(name, out api))
@@ -238,7 +245,7 @@ namespace UCenterServer
             return JsonConvert.SerializeObject(output);
         }
 
-        static T Fail<T>(Enum_ExcuteCode code, string description = "") where T : OutputBase, new()
+        static T Answer<T>(Enum_ExcuteCode code, string description = "") where T : OutputBase, new()
         {
             return new T { ExcuteCode = code, Description = description };
         }
@@ -279,7 +286,7 @@ namespace UCenterServer
             string softId = req.P["softid"];
             if (string.IsNullOrEmpty(req.P["vid"]) || !data.Oem.TryGetValue(req.P["vid"], out settings))
             {
-                return Fail<OutputForOem>(Enum_ExcuteCode.Fail_Business_DataIsNotFound, "unknown version key");
+                return Answer<OutputForOem>(Enum_ExcuteCode.Fail_Business_DataIsNotFound, "unknown version key");
             }
             var output = new OutputForOem { ExcuteCode = Enum_ExcuteCode.Success };
             foreach (var section in settings)
@@ -310,7 +317,7 @@ namespace UCenterServer
             Account account = CheckPassword(p);
             if (account == null)
             {
-                return Fail<OutputForUpdateAPI>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+                return Answer<OutputForUpdateAPI>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
             }
             var output = new OutputForUpdateAPI
             {
@@ -344,7 +351,7 @@ namespace UCenterServer
         {
             if (CheckPassword(req.P) == null)
             {
-                return Fail<OutputForCheckLogin>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+                return Answer<OutputForCheckLogin>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
             }
             lock (sync)
             {
@@ -362,7 +369,7 @@ namespace UCenterServer
         {
             if (CheckPassword(req.P) == null)
             {
-                return Fail<OutputForCheckOnLine>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+                return Answer<OutputForCheckOnLine>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
             }
             lock (sync)
             {
@@ -381,14 +388,14 @@ namespace UCenterServer
                 Enum_ExcuteCode code = CheckSession(p["username"], p["loginuid"], out remark);
                 if (code != Enum_ExcuteCode.Success)
                 {
-                    return Fail<OutputForSetUserData>(code, remark);
+                    return Answer<OutputForSetUserData>(code, remark);
                 }
                 // The plain API posts base64 (its '+' arrive as spaces), the SSL API the JSON itself.
                 string json = req.Ssl ? p["jsondata"] : Base64Tool.DecodeBase64((p["jsondata"] ?? "").Replace(' ', '+'));
                 var dict = JsonConvertUtil.DeserializeObject<Dictionary<string, string>>(json);
                 if (dict == null || dict.Count == 0)
                 {
-                    return Fail<OutputForSetUserData>(Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid, "jsondata");
+                    return Answer<OutputForSetUserData>(Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid, "jsondata");
                 }
                 userData[SceneKey(p)] = dict;
                 return new OutputForSetUserData { ExcuteCode = Enum_ExcuteCode.Success, OutMsg = dict.Count + " items saved" };
@@ -408,12 +415,12 @@ namespace UCenterServer
                 Enum_ExcuteCode code = CheckSession(req.P["username"], req.P["loginuid"], out remark);
                 if (code != Enum_ExcuteCode.Success)
                 {
-                    return Fail<OutputForGetUserData>(code, remark);
+                    return Answer<OutputForGetUserData>(code, remark);
                 }
                 Dictionary<string, string> dict;
                 if (!userData.TryGetValue(SceneKey(req.P), out dict))
                 {
-                    return Fail<OutputForGetUserData>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
+                    return Answer<OutputForGetUserData>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
                 }
                 return new OutputForGetUserData { ExcuteCode = Enum_ExcuteCode.Success, UserData = new Dictionary<string, string>(dict) };
             }
@@ -429,27 +436,196 @@ namespace UCenterServer
             }
             if (code != Enum_ExcuteCode.Success)
             {
-                return Fail<OutputForSoftBaseInfo>(code, remark);
+                return Answer<OutputForSoftBaseInfo>(code, remark);
             }
             Soft soft = data.Softs.FirstOrDefault(s => s.Id.ToString() == req.P["softid"]);
             if (soft == null)
             {
-                return Fail<OutputForSoftBaseInfo>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
+                return Answer<OutputForSoftBaseInfo>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
             }
             var output = new OutputForSoftBaseInfo { ExcuteCode = Enum_ExcuteCode.Success };
             output.listSoftAttr = soft.Attributes.Select(a => new SoftBaseAttribute { dKey = a.dKey, dValue = a.dValue }).ToList();
             return output;
         }
 
+        OutputBase LoginForBox(Request req)
+        {
+            Account account = CheckPassword(req.P);
+            if (account == null)
+            {
+                return Answer<OutputForUpdateAPIForBox>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+            }
+            var output = new OutputForUpdateAPIForBox
+            {
+                ExcuteCode = Enum_ExcuteCode.Success,
+                ServerTime = Now(),
+                Tokenkey = Guid.NewGuid().ToString("N"),
+                SubscribeStatus = account.WeiXinSubscribe.ToString(),
+                VerifyCode = account.WeiXinVerifyCode,
+                RespDeviceCode = req.P["devicecode"] ?? "",
+            };
+            foreach (Soft soft in data.Softs)
+            {
+                output.SoftPerm[soft.Id.ToString()] = new SoftPermEntityForBox { SoftID = soft.Id.ToString(), SoftName = soft.Name, ProUser = "0", ExpiryTime = "" };
+            }
+            return output;
+        }
+
+        OutputBase GetLoginSN(Request req)
+        {
+            Account account = CheckPassword(req.P);
+            if (account == null)
+            {
+                return Answer<OutputForGetLoginSN>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
+            }
+            lock (sync)
+            {
+                account.LoginSN = Guid.NewGuid().ToString("N");
+                return new OutputForGetLoginSN { ExcuteCode = Enum_ExcuteCode.Success, UserName = account.Name, LoginSN = account.LoginSN };
+            }
+        }
+
+        OutputBase SaveUserSoftAnalsys(Request req)
+        {
+            string user = (req.P["username"] ?? "").ToLower();
+            lock (sync)
+            {
+                Session session;
+                if (!sessions.TryGetValue(user, out session) || !session.Online)
+                {
+                    return Answer<OutputBase>(Enum_ExcuteCode.Fail_Account_IsNotLogined);
+                }
+                if (string.IsNullOrEmpty(req.P["adcontent"]))
+                {
+                    return Answer<OutputBase>(Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid, "adcontent");
+                }
+                string key = user + "|" + req.P["softid"];
+                if (!analyses.ContainsKey(key))
+                {
+                    analyses[key] = new List<string>();
+                }
+                analyses[key].Add(req.P["adcontent"]);
+                return Answer<OutputBase>(Enum_ExcuteCode.Success);
+            }
+        }
+
         #endregion
 
         #region the SSL API
 
+        /// <summary>
+        /// The SSL form of an API: before login (ukey in the body) the client key comes from ukey, read
+        /// with the private part of this stand-in's RSA key, and the server key is made from it; after
+        /// login the keys of the account's last SSL login serve. reqdata holds the parameters encrypted
+        /// with the client key, the answer goes back encrypted with the server key, by the algorithm of pl.
+        /// </summary>
         string HandleSsl(Request req, NameValueCollection form, Func<Request, OutputBase> api)
         {
             int pl;
             int.TryParse(form["pl"], out pl);
-            return Json(Fail<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "not served yet"));
+            bool beforeLogin = form["ukey"] != null;
+            Keys keys = null;
+            if (beforeLogin && form["ut"] == UkeyEncryptType.UkeyEncryptByCsharp.GetHashCode().ToString())
+            {
+                return Json(Answer<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "ut=200: the ukey is encrypted with its maker's RSA key, which this stand-in cannot read"));
+            }
+            if (beforeLogin)
+            {
+                keys = new Keys { ClientKey = ReadUKey(form["ukey"]) };
+            }
+            else
+            {
+                lock (sync)
+                {
+                    sslKeys.TryGetValue((form["username"] ?? "").ToLower(), out keys);
+                }
+            }
+            string plain = keys == null || keys.ClientKey == null ? "" : Symmetric(pl).Decrypt(form["reqdata"] ?? "", keys.ClientKey);
+            if (string.IsNullOrEmpty(plain))
+            {
+                return Json(Answer<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "reqdata cannot be read"));
+            }
+            req.P = HttpUtility.ParseQueryString(plain, Encoding.UTF8);
+            if (beforeLogin)
+            {
+                keys.ServerKey = SSLAPICore.CreateServerKey(keys.ClientKey, req.P["username"] ?? "", req.P["softid"] ?? "", (LanguageType)pl);
+                keys.DeviceCode = req.P["devicecode"] ?? "";
+            }
+            req.Keys = keys;
+            OutputBase output = api(req);
+            if (beforeLogin && output.ExcuteCode == Enum_ExcuteCode.Success)
+            {
+                lock (sync)
+                {
+                    sslKeys[req.P["username"].ToLower()] = keys;
+                }
+            }
+            var login = output as OutputForUpdateAPI;
+            if (login != null)
+            {
+                login.HuData = MD5Encrypt.HashString(req.P["hodata"] + "_" + keys.ServerKey);
+            }
+            output.RespDeviceCode = keys.DeviceCode;
+            output.RespTime = Now();
+            return Symmetric(pl).Encrypt(Json(output), keys.ServerKey);
+        }
+
+        /// <summary>The algorithm of pl, as the client's SSLAPICore picks it for its languagetype.</summary>
+        static Abs_SymmetricEncrypt Symmetric(int pl)
+        {
+            switch ((LanguageType)pl)
+            {
+                case LanguageType.CSharp_Js:
+                    return new im_SymmetricForDonetAndJsForJs();
+                case LanguageType.CSharp_DES:
+                    return new im_SymmetricForDonetNetAndJava_ForDES();
+                default:
+                    return new im_SymmetricForDonetAndJava_ForAES();
+            }
+        }
+
+        /// <summary>The client key, from the hex cipher text that RSAWrapper.js's RSAEncrypt made.</summary>
+        string ReadUKey(string ukey)
+        {
+            try
+            {
+                byte[] cipher = Enumerable.Range(0, ukey.Length / 2).Select(i => Convert.ToByte(ukey.Substring(i * 2, 2), 16)).ToArray();
+                return Encoding.UTF8.GetString(rsa.Decrypt(cipher, false));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>The script that RSAEncryptByJs downloads: RSAEncrypt(s) encrypts with this stand-in's public key.</summary>
+        string RSAWrapperJs()
+        {
+            RSAParameters key = rsa.ExportParameters(false);
+            return string.Format(@"// RSAEncrypt(s): s as UTF-8, padded by PKCS#1 v1.5 and encrypted with the stand-in's public key; hex.
+var rsaModulus = BigInt('0x{0}');
+var rsaExponent = BigInt('0x{1}');
+var rsaBytes = {2};
+function RSAEncrypt(s) {{
+    var text = unescape(encodeURIComponent(s));
+    if (text.length > rsaBytes - 11) return '';
+    var block = [0, 2];
+    while (block.length < rsaBytes - text.length - 1) block.push(1 + Math.floor(Math.random() * 255));
+    block.push(0);
+    for (var i = 0; i < text.length; i++) block.push(text.charCodeAt(i));
+    var m = BigInt(0);
+    for (var j = 0; j < block.length; j++) m = m * BigInt(256) + BigInt(block[j]);
+    var c = BigInt(1), b = m % rsaModulus, e = rsaExponent;
+    while (e > BigInt(0)) {{
+        if (e % BigInt(2) === BigInt(1)) c = c * b % rsaModulus;
+        b = b * b % rsaModulus;
+        e = e / BigInt(2);
+    }}
+    var hex = c.toString(16);
+    while (hex.length < rsaBytes * 2) hex = '0' + hex;
+    return hex;
+}}
+", BitConverter.ToString(key.Modulus).Replace("-", ""), BitConverter.ToString(key.Exponent).Replace("-", ""), key.Modulus.Length);
         }
 
         #endregion

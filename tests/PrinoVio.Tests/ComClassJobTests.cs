@@ -14,6 +14,7 @@ namespace PrinoVio.Tests
         public static IEnumerable<object[]> Versions()
         {
             yield return new object[] { APIVersion.V1_Normal };
+            yield return new object[] { APIVersion.V2_SP };
         }
 
         [Theory]
@@ -131,6 +132,18 @@ namespace PrinoVio.Tests
                 host.Com.LoginOut += cause => { if (cause == EnumerationOutCauses.TimeEnd) timeEnd.Set(); };
                 host.Com.Login("alice", "alice123", StandIn.SoftID, "oem-demo-v1");
                 Assert.True(timeEnd.Wait(5000));
+            }
+        }
+
+        [Fact]
+        public void SaveUserSoftAnalsysStoresTheContentForTheAccountAndSoft()
+        {
+            using (var host = new StandIn(APIVersion.V2_SP))
+            {
+                var com = host.Com;
+                com.Login("bob", "bob456", StandIn.SoftID, "oem-demo-v1");
+                Assert.Equal(Enum_ExcuteCode.Success, com.SaveUserSoftAnalsys("bob", StandIn.SoftID, "adsid=7&browser=ie 11").ExcuteCode);
+                Assert.Contains("adsid=7&browser=ie 11", StandIn.Server.GetAnalyses("bob", StandIn.SoftID));
             }
         }
 
