@@ -36,7 +36,7 @@ class Program
         }
         var softData = com.GetSoftData();
         Console.WriteLine("GetSoftData: " + softData.ExcuteCode);
-        foreach (var kv in softData.SoftData) Console.WriteLine("  {0}={1}", kv.Key, kv.Value);
+        foreach (var kv in softData.SoftData) Console.WriteLine("  {0}={1}  GetItemValue: {2}", kv.Key, kv.Value, com.GetItemValue(kv.Value));
         Console.WriteLine("Check: " + com.Check(com.UserName, com.Password, SoftID, com.LoginUID));
         Console.WriteLine("CheckUserOnline: " + com.CheckUserOnline(com.UserName, com.Password, SoftID));
         Console.WriteLine("SaveUserSoftAnalsys: " + com.SaveUserSoftAnalsys(com.UserName, SoftID, "adsid=1").ExcuteCode);

@@ -191,6 +191,13 @@ namespace PrinoVio.Service
                 PCommService.ServerLoc = EnumerationServerLoc.Remote;
                 LoginService.LoginStatus.TokenKey = result.Tokenkey;
 
+                if (DataService.EnableWeiXinSpread)
+                {
+                    OutputForWeiXinSubcribeStatu weiXinStatus = CheckWeiXinSubscribe(_LoginStatus.UserName, 2);
+                    _LoginStatus.SubscribeStatus = weiXinStatus.SubScribeStatus.ToString();
+                    _LoginStatus.VerifyCode = weiXinStatus.VeryfyCode;
+                }
+
                 return Enum_ExcuteCode.Success;
 
             }

@@ -109,6 +109,8 @@ namespace UCenterServer
                 ["updateforbox"] = LoginForBox,
                 ["getloginsn"] = GetLoginSN,
                 ["saveusersoftanalsys"] = SaveUserSoftAnalsys,
+                ["getuserweixinsubscribestatus"] = req => WeiXinStatus(FindAccount(req.P["username"])),
+                ["getdeviceweixinsubscribestatus"] = req => WeiXinStatus(data.Devices.FirstOrDefault(d => d.Key == req.P["devicecode"]).Value),
             };
         }
 
@@ -444,7 +446,15 @@ namespace UCenterServer
                 return Answer<OutputForSoftBaseInfo>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
             }
             var output = new OutputForSoftBaseInfo { ExcuteCode = Enum_ExcuteCode.Success };
-            output.listSoftAttr = soft.Attributes.Select(a => new SoftBaseAttribute { dKey = a.dKey, dValue = a.dValue }).ToList();
+            // Under the SSL API the marked attributes come item-encrypted with the server key, as
+            // SSLAPICore.GetItemValue reads them: sp_item_name=<value>&sp_item_value=<expiry time>.
+            output.listSoftAttr = soft.Attributes.Select(a => new SoftBaseAttribute
+            {
+                dKey = a.dKey,
+                dValue = req.Ssl && a.ItemExpiry != null
+                    ? Symmetric(req.Keys.Pl).Encrypt("sp_item_name=" + a.dValue + "&sp_item_value=" + a.ItemExpiry, req.Keys.ServerKey)
+                    : a.dValue,
+            }).ToList();
             return output;
         }
 
@@ -509,6 +519,15 @@ namespace UCenterServer
             }
         }
 
+        static OutputBase WeiXinStatus(Account account)
+        {
+            if (account == null)
+            {
+                return Answer<OutputForWeiXinSubcribeStatu>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
+            }
+            return new OutputForWeiXinSubcribeStatu { ExcuteCode = Enum_ExcuteCode.Success, SubScribeStatus = account.WeiXinSubscribe, VeryfyCode = account.WeiXinVerifyCode };
+        }
+
         #endregion
 
         #region the SSL API
@@ -531,7 +550,7 @@ namespace UCenterServer
             }
             if (beforeLogin)
             {
-                keys = new Keys { ClientKey = ReadUKey(form["ukey"]) };
+                keys = new Keys { ClientKey = ReadUKey(form["ukey"]), Pl = pl };
             }
             else
             {

@@ -148,6 +148,58 @@ namespace PrinoVio.Tests
         }
 
         [Fact]
+        public void GetItemValueDecodesAnItemUnderV2ItemEncryptAndRefusesAnExpiredOne()
+        {
+            using (var host = new StandIn(APIVersion.V2_SP_ItemEncrypt))
+            {
+                var com = host.Com;
+                com.Login("alice", "alice123", StandIn.SoftID, "oem-demo-v1");
+                var softData = com.GetSoftData().SoftData;
+                Assert.NotEqual("WINTER-2099", softData["promocode"]);
+                Assert.Equal("WINTER-2099", com.GetItemValue(softData["promocode"]));
+                Assert.Equal("error_outof_time", com.GetItemValue(softData["oldpromo"]));
+            }
+        }
+
+        [Fact]
+        public void GetItemValueReturnsItsInputUnderV1()
+        {
+            using (var host = new StandIn(APIVersion.V1_Normal))
+            {
+                Assert.Equal("WINTER-2099", host.Com.GetItemValue("WINTER-2099"));
+            }
+        }
+
+        [Fact]
+        public void LoginReadsTheAccountsWeiXinSubscriptionWhenTheSpreadIsOn()
+        {
+            using (var host = new StandIn(APIVersion.V1_Normal))
+            {
+                host.Com.Login("alice", "alice123", StandIn.SoftID, "");
+                Assert.Equal("1", host.Com.SubscribeStatus);
+                Assert.Equal("483920", host.Com.VerifyCode);
+                host.Com.Login("bob", "bob456", StandIn.SoftID, "");
+                Assert.Equal("0", host.Com.SubscribeStatus);
+            }
+        }
+
+        [Fact]
+        public void LoginLeavesTheWeiXinSubscriptionAloneWhenTheSpreadIsOff()
+        {
+            using (var spreadOn = new StandIn(APIVersion.V1_Normal))
+            {
+                spreadOn.Com.Login("bob", "bob456", StandIn.SoftID, "");
+            }
+            using (var host = new StandIn(APIVersion.V1_Normal, "oem-demo-nowx"))
+            {
+                Assert.False(host.Com.EnableWeixinYXDXSpread);
+                host.Com.Login("alice", "alice123", StandIn.SoftID, "");
+                Assert.Equal("0", host.Com.SubscribeStatus);
+                Assert.Equal("", host.Com.VerifyCode);
+            }
+        }
+
+        [Fact]
         public void LoginRefusesEmptyAndOverlongNamesAndPasswords()
         {
             using (var host = new StandIn(APIVersion.V1_Normal))

@@ -162,7 +162,7 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore
             {
                 return "error_data_empty";
             }
-            string[] arrNameAndOutOfDateTime = sData.Split(new string[]{"sp_item_value="},StringSplitOptions.RemoveEmptyEntries);
+            string[] arrNameAndOutOfDateTime = sData.Split(new string[]{"sp_item_name=", "&sp_item_value="},StringSplitOptions.RemoveEmptyEntries);
             if (arrNameAndOutOfDateTime == null || arrNameAndOutOfDateTime.Length == 0
                 || arrNameAndOutOfDateTime.Length < 2)
             {
