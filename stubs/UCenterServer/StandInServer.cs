@@ -109,6 +109,8 @@ namespace UCenterServer
                 ["updateforbox"] = LoginForBox,
                 ["getloginsn"] = GetLoginSN,
                 ["saveusersoftanalsys"] = SaveUserSoftAnalsys,
+                ["getnewoemkey"] = GetNewOemKey,
+                ["getagentid"] = GetAgentId,
                 ["getuserweixinsubscribestatus"] = req => WeiXinStatus(FindAccount(req.P["username"])),
                 ["getdeviceweixinsubscribestatus"] = req => WeiXinStatus(data.Devices.FirstOrDefault(d => d.Key == req.P["devicecode"]).Value),
             };
@@ -517,6 +519,31 @@ namespace UCenterServer
                 analyses[key].Add(req.P["adcontent"]);
                 return Answer<OutputBase>(Enum_ExcuteCode.Success);
             }
+        }
+
+        OutputBase GetNewOemKey(Request req)
+        {
+            string newKey;
+            if (req.P["oldkey"] == null || !data.NewOemKeys.TryGetValue(req.P["oldkey"], out newKey))
+            {
+                return Answer<OutputForNewOem>(Enum_ExcuteCode.Fail_Business_DataIsNotFound, "unknown old key");
+            }
+            return new OutputForNewOem { ExcuteCode = Enum_ExcuteCode.Success, NewOem = newKey };
+        }
+
+        OutputBase GetAgentId(Request req)
+        {
+            Account account = FindAccount(req.P["username"]);
+            if (account == null)
+            {
+                return Answer<OutputForGetAgentId>(Enum_ExcuteCode.Fail_Account_NotFound);
+            }
+            return new OutputForGetAgentId
+            {
+                ExcuteCode = Enum_ExcuteCode.Success,
+                AgentId = account.AgentId,
+                RegLink = string.Format("http://{0}/reg.aspx?agentid={1}&softid={2}", req.Host, account.AgentId, req.P["softid"]),
+            };
         }
 
         static OutputBase WeiXinStatus(Account account)
