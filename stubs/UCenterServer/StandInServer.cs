@@ -134,11 +134,6 @@ namespace UCenterServer
             new Thread(Listen) { IsBackground = true }.Start();
         }
 
-        public void Stop()
-        {
-            listener.Close();
-        }
-
         void Listen()
         {
             while (listener.IsListening)
