@@ -202,7 +202,7 @@ namespace UCenterServer
             if (!req.Ssl)
             {
                 req.P = form;
-                string json = JsonConvert.SerializeObject(api(req));
+                string json = Json(api(req));
                 // ServerDataUtil.GetUserData reads this one answer as base64.
                 return name.Equals("getsceneuserdata", StringComparison.OrdinalIgnoreCase) ? Base64Tool.EncodeBase64(json) : json;
             }
@@ -262,12 +262,24 @@ namespace UCenterServer
             return account != null && account.Password == p["password"] ? account : null;
         }
 
+        Soft FindSoft(string softId)
+        {
+            return data.Softs.FirstOrDefault(s => s.Id.ToString() == softId);
+        }
+
+        /// <summary>The account's login while it is online, else null; callers hold sync.</summary>
+        Session OnlineSession(string user)
+        {
+            Session session;
+            return sessions.TryGetValue((user ?? "").ToLower(), out session) && session.Online ? session : null;
+        }
+
         /// <summary>Success when loginUID is the account's current login.</summary>
         Enum_ExcuteCode CheckSession(string user, string loginUID, out string remark)
         {
             remark = "";
-            Session session;
-            if (!sessions.TryGetValue((user ?? "").ToLower(), out session) || !session.Online)
+            Session session = OnlineSession(user);
+            if (session == null)
             {
                 return Enum_ExcuteCode.Fail_Account_IsNotLogined;
             }
@@ -330,7 +342,7 @@ namespace UCenterServer
                 RespDeviceCode = p["devicecode"] ?? "",
                 VersionID = p["versionid"] ?? "",
             };
-            Soft soft = data.Softs.FirstOrDefault(s => s.Id.ToString() == p["softid"]);
+            Soft soft = FindSoft(p["softid"]);
             if (soft != null)
             {
                 output.SoftPerm[p["softid"]] = new SoftPermEntity { SeriesInnerID = soft.SeriesInnerId, ProUser = "0", ExpiryTime = "" };
@@ -372,8 +384,7 @@ namespace UCenterServer
             }
             lock (sync)
             {
-                Session session;
-                bool online = sessions.TryGetValue(req.P["username"].ToLower(), out session) && session.Online;
+                bool online = OnlineSession(req.P["username"]) != null;
                 return new OutputForCheckOnLine { ExcuteCode = online ? Enum_ExcuteCode.Success : Enum_ExcuteCode.Fail_Account_IsNotLogined };
             }
         }
@@ -437,7 +448,7 @@ namespace UCenterServer
             {
                 return Answer<OutputForSoftBaseInfo>(code, remark);
             }
-            Soft soft = data.Softs.FirstOrDefault(s => s.Id.ToString() == req.P["softid"]);
+            Soft soft = FindSoft(req.P["softid"]);
             if (soft == null)
             {
                 return Answer<OutputForSoftBaseInfo>(Enum_ExcuteCode.Fail_Business_DataIsNotFound);
@@ -497,8 +508,7 @@ namespace UCenterServer
             string user = (req.P["username"] ?? "").ToLower();
             lock (sync)
             {
-                Session session;
-                if (!sessions.TryGetValue(user, out session) || !session.Online)
+                if (OnlineSession(user) == null)
                 {
                     return Answer<OutputBase>(Enum_ExcuteCode.Fail_Account_IsNotLogined);
                 }
