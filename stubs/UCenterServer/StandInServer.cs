@@ -67,7 +67,7 @@ namespace UCenterServer
             public bool Online;
         }
 
-        /// <summary>The SSL keys of an account's last SSL login, kept after it logs out.</summary>
+        /// <summary>The SSL keys of one SSL login of an account, kept after it logs out or is squeezed.</summary>
         class Keys
         {
             public string ClientKey, ServerKey, DeviceCode;
@@ -86,7 +86,7 @@ namespace UCenterServer
         readonly RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
         readonly Dictionary<string, Func<Request, OutputBase>> apis;
         readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
-        readonly Dictionary<string, Keys> sslKeys = new Dictionary<string, Keys>();
+        readonly Dictionary<string, List<Keys>> sslKeys = new Dictionary<string, List<Keys>>();
         readonly Dictionary<string, Dictionary<string, string>> userData = new Dictionary<string, Dictionary<string, string>>();
         readonly Dictionary<string, List<string>> analyses = new Dictionary<string, List<string>>();
         readonly object sync = new object();
@@ -567,7 +567,7 @@ namespace UCenterServer
         /// <summary>
         /// The SSL form of an API: before login (ukey in the body) the client key comes from ukey, read
         /// with the private part of this stand-in's RSA key, and the server key is made from it; after
-        /// login the keys of the account's last SSL login serve. reqdata holds the parameters encrypted
+        /// login the keys of the account's SSL login whose client key reads reqdata serve, newest first. reqdata holds the parameters encrypted
         /// with the client key, the answer goes back encrypted with the server key, by the algorithm of pl.
         /// </summary>
         string HandleSsl(Request req, NameValueCollection form, Func<Request, OutputBase> api)
@@ -575,7 +575,8 @@ namespace UCenterServer
             int pl;
             int.TryParse(form["pl"], out pl);
             bool beforeLogin = form["ukey"] != null;
-            Keys keys = null;
+            Keys keys;
+            string user = (form["username"] ?? "").ToLower();
             if (beforeLogin && form["ut"] == UkeyEncryptType.UkeyEncryptByCsharp.GetHashCode().ToString())
             {
                 return Json(Answer<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "ut=200: the ukey is encrypted with its maker's RSA key, which this stand-in cannot read"));
@@ -586,12 +587,14 @@ namespace UCenterServer
             }
             else
             {
+                List<Keys> logins;
                 lock (sync)
                 {
-                    sslKeys.TryGetValue((form["username"] ?? "").ToLower(), out keys);
+                    logins = sslKeys.TryGetValue(user, out logins) ? logins.ToList() : new List<Keys>();
                 }
+                keys = logins.LastOrDefault(k => (HttpUtility.ParseQueryString(ReadReqData(form, pl, k))["username"] ?? "").ToLower() == user);
             }
-            string plain = keys == null || keys.ClientKey == null ? "" : Symmetric(pl).Decrypt(form["reqdata"] ?? "", keys.ClientKey);
+            string plain = ReadReqData(form, pl, keys);
             if (string.IsNullOrEmpty(plain))
             {
                 return Json(Answer<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "reqdata cannot be read"));
@@ -608,7 +611,12 @@ namespace UCenterServer
             {
                 lock (sync)
                 {
-                    sslKeys[req.P["username"].ToLower()] = keys;
+                    user = req.P["username"].ToLower();
+                    if (!sslKeys.ContainsKey(user))
+                    {
+                        sslKeys[user] = new List<Keys>();
+                    }
+                    sslKeys[user].Add(keys);
                 }
             }
             var login = output as OutputForUpdateAPI;
@@ -619,6 +627,12 @@ namespace UCenterServer
             output.RespDeviceCode = keys.DeviceCode;
             output.RespTime = Now();
             return Symmetric(pl).Encrypt(Json(output), keys.ServerKey);
+        }
+
+        /// <summary>reqdata, decrypted with the client key of these keys; "" when they can't read it.</summary>
+        static string ReadReqData(NameValueCollection form, int pl, Keys keys)
+        {
+            return keys == null || keys.ClientKey == null ? "" : Symmetric(pl).Decrypt(form["reqdata"] ?? "", keys.ClientKey);
         }
 
         /// <summary>The algorithm of pl, as the client's SSLAPICore picks it for its languagetype.</summary>

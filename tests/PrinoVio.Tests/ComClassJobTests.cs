@@ -240,11 +240,25 @@ namespace PrinoVio.Tests
             {
                 var com = host.Com;
                 com.Login("alice", "alice123", StandIn.SoftID, "oem-demo-v1");
-                string firstLoginUID = com.LoginUID;
-                com.Login("alice", "alice123", StandIn.SoftID, "oem-demo-v1");
-                Assert.Equal(Enum_ExcuteCode.Fail_Account_SqueezedByOtherUser, com.Check("alice", "alice123", StandIn.SoftID, firstLoginUID));
+                var settings = new Dictionary<string, string> { { "apidomain", StandIn.Url } };
+                Assert.Equal(Enum_ExcuteCode.Success, StandIn.RunWithSettings(settings, new OtherMachine { Version = version }.Login));
+                Assert.Equal(Enum_ExcuteCode.Fail_Account_SqueezedByOtherUser, com.Check("alice", "alice123", StandIn.SoftID, com.LoginUID));
                 Assert.Contains("logged in again", com.SqueezedByOtherRemark);
-                Assert.Equal(Enum_ExcuteCode.Success, com.Check("alice", "alice123", StandIn.SoftID, com.LoginUID));
+            }
+        }
+
+        /// <summary>A host on another machine, with its own SDK state: it logs in and stays logged in.</summary>
+        [Serializable]
+        class OtherMachine
+        {
+            public APIVersion Version;
+
+            public void Login()
+            {
+                StandIn.KeepDomainConfig();
+                var com = new RENSATRAComClass();
+                com.Init(new string[0], StandIn.SoftID, "demo-soft-key", "oem-demo-v1", 600, Version);
+                AppDomain.CurrentDomain.SetData("result", com.Login("alice", "alice123", StandIn.SoftID, "oem-demo-v1"));
             }
         }
 
