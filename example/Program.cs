@@ -25,6 +25,7 @@ class Program
         Console.WriteLine("UserName={0} AgentID={1} LoginUID={2} TokenKey={3} SeriesInnerID={4}", com.UserName, com.AgentID, com.LoginUID, com.TokenKey, com.SeriesInnerID);
         Console.WriteLine("LastLoginIP={0} LastLoginTime={1} UType={2} ExpTime={3} ServiceLoc={4}", com.LastLoginIP, com.LastLoginTime, com.UType, com.ExpTime, com.ServiceLoc);
         Console.WriteLine("SubscribeStatus={0} VerifyCode={1} Description={2}", com.SubscribeStatus, com.VerifyCode, com.Description);
+        Console.WriteLine("PreSaleLinkInfo={0} CustomServiceLinkInfo={1}", com.PreSaleLinkInfo, com.CustomServiceLinkInfo);
 
         if (args.Length > 3)
         {

@@ -41,7 +41,7 @@ namespace UCenterServer
         class Soft
         {
             public int Id;
-            public string Name, SeriesInnerId;
+            public string Name, SeriesInnerId, PreSaleLinkInfo, CustomServiceLinkInfo;
             public List<SoftAttr> Attributes = new List<SoftAttr>();
         }
 
@@ -325,12 +325,9 @@ namespace UCenterServer
         OutputBase Login(Request req)
         {
             var p = req.P;
+            Soft soft = FindSoft(p["softid"]);
             Account account = CheckPassword(p);
-            if (account == null)
-            {
-                return Answer<OutputForUpdateAPI>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure);
-            }
-            var output = new OutputForUpdateAPI
+            var output = account == null ? Answer<OutputForUpdateAPI>(Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure) : new OutputForUpdateAPI
             {
                 ExcuteCode = Enum_ExcuteCode.Success,
                 ServerTime = Now(),
@@ -342,10 +339,18 @@ namespace UCenterServer
                 RespDeviceCode = p["devicecode"] ?? "",
                 VersionID = p["versionid"] ?? "",
             };
-            Soft soft = FindSoft(p["softid"]);
             if (soft != null)
             {
-                output.SoftPerm[p["softid"]] = new SoftPermEntity { SeriesInnerID = soft.SeriesInnerId, ProUser = "0", ExpiryTime = "" };
+                output.PreSaleLinkInfo = soft.PreSaleLinkInfo;
+                output.CustomServiceLinkInfo = soft.CustomServiceLinkInfo;
+                if (account != null)
+                {
+                    output.SoftPerm[p["softid"]] = new SoftPermEntity { SeriesInnerID = soft.SeriesInnerId, ProUser = "0", ExpiryTime = "" };
+                }
+            }
+            if (account == null)
+            {
+                return output;
             }
             lock (sync)
             {

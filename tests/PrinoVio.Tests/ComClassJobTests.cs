@@ -50,6 +50,8 @@ namespace PrinoVio.Tests
                 Assert.NotEqual("", com.LastLoginTime);
                 Assert.Equal(EnumerationUserType.User, com.UType);
                 Assert.Equal(EnumerationServerLoc.Remote, com.ServiceLoc);
+                Assert.StartsWith("Sales:", com.PreSaleLinkInfo);
+                Assert.StartsWith("Support:", com.CustomServiceLinkInfo);
             }
         }
 
