@@ -572,15 +572,17 @@ namespace UCenterServer
         /// <summary>
         /// The SSL form of an API: before login (ukey in the body) the client key comes from ukey, read
         /// with the private part of this stand-in's RSA key, and the server key is made from it; after
-        /// login the keys of the account's SSL login whose client key reads reqdata serve, newest first. reqdata holds the parameters encrypted
-        /// with the client key, the answer goes back encrypted with the server key, by the algorithm of pl.
+        /// login the keys of the account's newest SSL login whose client key reads reqdata serve. reqdata
+        /// holds the parameters encrypted with the client key, the answer goes back encrypted with the
+        /// server key, by the algorithm of pl.
         /// </summary>
         string HandleSsl(Request req, NameValueCollection form, Func<Request, OutputBase> api)
         {
             int pl;
             int.TryParse(form["pl"], out pl);
             bool beforeLogin = form["ukey"] != null;
-            Keys keys;
+            Keys keys = null;
+            string plain = "";
             string user = (form["username"] ?? "").ToLower();
             if (beforeLogin && form["ut"] == UkeyEncryptType.UkeyEncryptByCsharp.GetHashCode().ToString())
             {
@@ -589,6 +591,7 @@ namespace UCenterServer
             if (beforeLogin)
             {
                 keys = new Keys { ClientKey = ReadUKey(form["ukey"]), Pl = pl };
+                plain = ReadReqData(form, pl, keys);
             }
             else
             {
@@ -597,9 +600,17 @@ namespace UCenterServer
                 {
                     logins = sslKeys.TryGetValue(user, out logins) ? logins.ToList() : new List<Keys>();
                 }
-                keys = logins.LastOrDefault(k => (HttpUtility.ParseQueryString(ReadReqData(form, pl, k))["username"] ?? "").ToLower() == user);
+                foreach (Keys newest in Enumerable.Reverse(logins))
+                {
+                    string read = ReadReqData(form, pl, newest);
+                    if ((HttpUtility.ParseQueryString(read, Encoding.UTF8)["username"] ?? "").ToLower() == user)
+                    {
+                        keys = newest;
+                        plain = read;
+                        break;
+                    }
+                }
             }
-            string plain = ReadReqData(form, pl, keys);
             if (string.IsNullOrEmpty(plain))
             {
                 return Json(Answer<OutputBase>(Enum_ExcuteCode.Fail_SSLApi_ClientInfoIsNull, "reqdata cannot be read"));
@@ -637,7 +648,7 @@ namespace UCenterServer
         /// <summary>reqdata, decrypted with the client key of these keys; "" when they can't read it.</summary>
         static string ReadReqData(NameValueCollection form, int pl, Keys keys)
         {
-            return keys == null || keys.ClientKey == null ? "" : Symmetric(pl).Decrypt(form["reqdata"] ?? "", keys.ClientKey);
+            return keys.ClientKey == null ? "" : Symmetric(pl).Decrypt(form["reqdata"] ?? "", keys.ClientKey);
         }
 
         /// <summary>The algorithm of pl, as the client's SSLAPICore picks it for its languagetype.</summary>
