@@ -64,6 +64,9 @@ namespace PrinoVio.Tests
                 var com = host.Com;
                 com.Login("alice", "alice123", StandIn.SoftID, "oem-demo-v1");
                 Assert.Equal(Enum_ExcuteCode.Success, com.Check("alice", "alice123", StandIn.SoftID, com.LoginUID));
+                // A password that holds the form's own separators.
+                Assert.Equal(Enum_ExcuteCode.Success, com.Login("dave", "p&ss+w=rd %", StandIn.SoftID, "oem-demo-v1"));
+                Assert.Equal(Enum_ExcuteCode.Success, com.Check("dave", "p&ss+w=rd %", StandIn.SoftID, com.LoginUID));
             }
         }
 

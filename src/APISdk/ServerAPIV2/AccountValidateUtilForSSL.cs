@@ -43,7 +43,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
             _hodata = (1000000 + (int)(BitConverter.ToUInt32(randomBytes, 0) % 8999999u)).ToString();
 
             controlerName = "/SSLApi/update.ashx";
-            pData = string.Format("username={0}&password={1}&softid={2}&devicecode={3}&versionid={4}&hodata={5}", sUserName, sPassWord, iSoftID, sDeviceCode, sVersionID, _hodata);
+            pData = string.Format("username={0}&password={1}&softid={2}&devicecode={3}&versionid={4}&hodata={5}", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sPassWord), iSoftID, sDeviceCode, sVersionID, _hodata);
             var postData = PostDataForApiBeforeLogin.BuildPostData(controlerName, pData, sUserName, sPassWord, iSoftID.ToString(), sDeviceCode);
             if (postData == null)
             {
@@ -101,6 +101,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                     result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                 }
                 LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,异常信息={1}", (object)data, e.StackTrace + e.Message));
+                return result;
             }
             if (result.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError || output == null)
             {
@@ -160,7 +161,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 return result;
             }
             string sDeviceCode = HardDeviceUtils.GetDeviceCode();
-            pData = string.Format("username={0}&password={1}&softid={2}&versionid={3}&devicecode={4}", sUserName, sPassWord, iSoftID, sVersionID, sDeviceCode);
+            pData = string.Format("username={0}&password={1}&softid={2}&versionid={3}&devicecode={4}", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sPassWord), iSoftID, sVersionID, sDeviceCode);
             var postData = PostDataForApiBeforeLogin.BuildPostData(controlerName, pData, sUserName, sPassWord, iSoftID.ToString(), sDeviceCode);
             if (postData == null)
             {
@@ -243,7 +244,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
                 return result;
             }
-            pData = string.Format("username={0}&password={1}&softid={2}", sUserName, sPassWord, iSoftID);
+            pData = string.Format("username={0}&password={1}&softid={2}", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sPassWord), iSoftID);
             var postData = PostDataForApiAfterLogin.BuildPostData(controlerName, pData, sUserName, iSoftID.ToString(), ClientKey);
             if (postData == null)
             {
@@ -324,7 +325,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
                 return result;
             }
-            pData = string.Format("username={0}&password={1}&softid={2}&pattern=1&loginuid={3}&timespan={4}", sUserName, sPassWord, iSoftID, sLoginUID, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+            pData = string.Format("username={0}&password={1}&softid={2}&pattern=1&loginuid={3}&timespan={4}", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sPassWord), iSoftID, sLoginUID, DateTime.Now.ToString("yyyyMMddHHmmssfff"));
             var postData = PostDataForApiAfterLogin.BuildPostData(controlerName, pData, sUserName, iSoftID.ToString(), ClientKey);
             if (postData == null)
             {
@@ -398,7 +399,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
                 return result;
             }
-            pData = string.Format("username={0}&password={1}&softid={2}&pattern=2&loginuid={3}", sUserName, sPassWord, iSoftID, sLoginUID);
+            pData = string.Format("username={0}&password={1}&softid={2}&pattern=2&loginuid={3}", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sPassWord), iSoftID, sLoginUID);
 
             var postData = PostDataForApiAfterLogin.BuildPostData(controlerName, pData, sUserName, iSoftID.ToString(), ClientKey);
             if (postData == null)
@@ -476,7 +477,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
                 return result;
             }
-            pData = string.Format("username={0}&password={1}&pattern=resetsecsn", sUserName, sPassword);
+            pData = string.Format("username={0}&password={1}&pattern=resetsecsn", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sPassword));
 
             var postData = PostDataForApiAfterLogin.BuildPostData(controlerName, pData, sUserName, iSoftID.ToString(), ClientKey);
             if (postData == null)

@@ -47,7 +47,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 return result;
             }
             sPostParams = string.Format("username={0}&scenename={1}&softid={2}&loginuid={3}&jsondata={4}",
-                sUserName, sSceneName,iSoftSeriesID, sLoginUID,jsonDataForSet);
+                EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sSceneName),iSoftSeriesID, EncodeUtils.UrlEncoding(sLoginUID),jsonDataForSet);
             PostDataForApiAfterLogin objPostData = PostDataForApiAfterLogin.BuildPostData(sRelateUrl,
                 sPostParams, sUserName, iSoftSeriesID.ToString(), AccountValidateUtilForSSL.ClientKey);
             if (objPostData == null)
@@ -126,7 +126,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid;
                 return result;
             }
-            sPostParams = string.Format("username={0}&scenename={1}&softid={2}&loginuid={3}", sUserName, sSceneName, iSoftSeriesID, sLoginUID);
+            sPostParams = string.Format("username={0}&scenename={1}&softid={2}&loginuid={3}", EncodeUtils.UrlEncoding(sUserName), EncodeUtils.UrlEncoding(sSceneName), iSoftSeriesID, EncodeUtils.UrlEncoding(sLoginUID));
             PostDataForApiAfterLogin objPostData = PostDataForApiAfterLogin.BuildPostData(sRelateUrl,
                 sPostParams, sUserName, iSoftSeriesID.ToString(), AccountValidateUtilForSSL.ClientKey);
             if (objPostData == null)
@@ -206,7 +206,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid;
                 return result;
             }
-            sPostParams = string.Format("username={0}&softid={1}&uid={2}", sUserName, iSoftSeriesID, sLoginUID);
+            sPostParams = string.Format("username={0}&softid={1}&uid={2}", EncodeUtils.UrlEncoding(sUserName), iSoftSeriesID, EncodeUtils.UrlEncoding(sLoginUID));
             PostDataForApiAfterLogin objPostData = PostDataForApiAfterLogin.BuildPostData(sRelateUrl,
                 sPostParams, sUserName, iSoftSeriesID.ToString(), AccountValidateUtilForSSL.ClientKey);
             if (objPostData == null)
@@ -283,7 +283,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 return result;
             }
             string sAdsContentForPost = EncodeUtils.UrlEncoding(sAdsContent);
-            sPostParams = string.Format("username={0}&softid={1}&adcontent={2}", sUserName, iSoftSeriesID, sAdsContentForPost);
+            sPostParams = string.Format("username={0}&softid={1}&adcontent={2}", EncodeUtils.UrlEncoding(sUserName), iSoftSeriesID, sAdsContentForPost);
             PostDataForApiAfterLogin objPostData = PostDataForApiAfterLogin.BuildPostData(sRelateUrl,
                 sPostParams, sUserName, iSoftSeriesID.ToString(), AccountValidateUtilForSSL.ClientKey);
             if (objPostData == null)

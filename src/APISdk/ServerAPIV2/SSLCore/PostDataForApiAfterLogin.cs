@@ -27,7 +27,7 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore
             arrUrlArray = PublicConst.GetHostDomainUrlArray(sPostRelateUrl);
             sReqData = SSLAPICore.SymmetricEncrypt(sPostParams, sClientKey);
             sReqData = Utils.EncodeUtils.UrlEncoding(sReqData);
-            sPostData = string.Format("reqdata={0}&username={1}&softid={2}&pl={3}", sReqData, sUserName, iSoftID,SSLAPICore.GetLanguageType().GetHashCode());
+            sPostData = string.Format("reqdata={0}&username={1}&softid={2}&pl={3}", sReqData, Utils.EncodeUtils.UrlEncoding(sUserName), iSoftID,SSLAPICore.GetLanguageType().GetHashCode());
             return new PostDataForApiAfterLogin() { PostData = sPostData,UrlArray=arrUrlArray};
         }
     }
