@@ -405,8 +405,8 @@ namespace UCenterServer
                 {
                     return Answer<OutputForSetUserData>(code, remark);
                 }
-                // The plain API posts base64 (its '+' arrive as spaces), the SSL API the JSON itself.
-                string json = req.Ssl ? p["jsondata"] : Base64Tool.DecodeBase64((p["jsondata"] ?? "").Replace(' ', '+'));
+                // The plain API posts base64, the SSL API the JSON itself.
+                string json = req.Ssl ? p["jsondata"] : Base64Tool.DecodeBase64(p["jsondata"] ?? "");
                 var dict = JsonConvertUtil.DeserializeObject<Dictionary<string, string>>(json);
                 if (dict == null || dict.Count == 0)
                 {

@@ -104,7 +104,8 @@ namespace PrinoVio.Tests
             {
                 var com = host.Com;
                 com.Login("carol", "carol789", StandIn.SoftID, "oem-demo-v1");
-                var saved = new Dictionary<string, string> { { "color", "red & blue" }, { "名字", "a+b=c" } };
+                // Its base64 holds a '+'.
+                var saved = new Dictionary<string, string> { { "color", "red & blue" }, { "名字", "a+b=c" }, { "note", "1>2" } };
                 Assert.Equal(Enum_ExcuteCode.Success, com.SaveUserData("layout " + version, saved).ExcuteCode);
                 var read = com.GetUserData("layout " + version);
                 Assert.Equal(Enum_ExcuteCode.Success, read.ExcuteCode);

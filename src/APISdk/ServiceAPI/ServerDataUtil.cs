@@ -17,7 +17,7 @@ namespace PrinoVio.APISdk.ServiceAPI
                 data.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid;
                 return data;
             }
-            ResponseResult result = HttpRequestTools.SendRequestByGet(PublicConst.GetHostDomainUrlArray($"/SoftAttr/GetSceneUserData.ashx?username={sUserName}&scenename={sSceneName}&softid={iSoftSeriesID}&loginuid={sLoginUID}"), 15, true);
+            ResponseResult result = HttpRequestTools.SendRequestByGet(PublicConst.GetHostDomainUrlArray($"/SoftAttr/GetSceneUserData.ashx?username={EncodeUtils.UrlEncoding(sUserName)}&scenename={EncodeUtils.UrlEncoding(sSceneName)}&softid={iSoftSeriesID}&loginuid={EncodeUtils.UrlEncoding(sLoginUID)}"), 15, true);
             if (string.IsNullOrEmpty(result.ResponseData))
             {
                 if (result.CurrHttpStatuCode == HttpStatusCode.Found)
@@ -51,7 +51,7 @@ namespace PrinoVio.APISdk.ServiceAPI
             try
             {
                 data = JsonConvertUtil.DeserializeObject<OutputForGetUserData>(result.ResponseData);
-                if (data.UserData == null)
+                if (data != null && data.UserData == null)
                 {
                     data.UserData = new Dictionary<string, string>();
                 }
@@ -77,7 +77,7 @@ namespace PrinoVio.APISdk.ServiceAPI
                 info.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsValueIsInValid;
                 return info;
             }
-            ResponseResult result = HttpRequestTools.SendRequestByGet(PublicConst.GetHostDomainUrlArray($"/SoftAttr/SoftData.ashx?username={sUserName}&softid={iSoftSeriesID}&uid={sLoginUID}"), 15, true);
+            ResponseResult result = HttpRequestTools.SendRequestByGet(PublicConst.GetHostDomainUrlArray($"/SoftAttr/SoftData.ashx?username={EncodeUtils.UrlEncoding(sUserName)}&softid={iSoftSeriesID}&uid={EncodeUtils.UrlEncoding(sLoginUID)}"), 15, true);
             if (string.IsNullOrEmpty(result.ResponseData))
             {
                 if (result.CurrHttpStatuCode == HttpStatusCode.Found)
@@ -147,7 +147,7 @@ namespace PrinoVio.APISdk.ServiceAPI
                 data.ExcuteCode = Enum_ExcuteCode.Fail_Inner_SerializeError;
                 return data;
             }
-            string sPostData = $"username={sUserName}&scenename={sSceneName}&softid={iSoftSeriesID}&loginuid={sLoginUID}&jsondata={sJson}";
+            string sPostData = $"username={EncodeUtils.UrlEncoding(sUserName)}&scenename={EncodeUtils.UrlEncoding(sSceneName)}&softid={iSoftSeriesID}&loginuid={EncodeUtils.UrlEncoding(sLoginUID)}&jsondata={EncodeUtils.UrlEncoding(sJson)}";
             ResponseResult result = HttpRequestTools.SendRequestByPost(PublicConst.GetHostDomainUrlArray("/SoftAttr/SetSceneUserData.ashx"), 30, sPostData, false);
             if (string.IsNullOrEmpty(result.ResponseData))
             {

@@ -67,6 +67,7 @@ namespace PrinoVio.APISdk.ServiceAPI
                 }
                 LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", result.ResponseData));
                 statu2 = null;
+                return statu;
             }
             if (statu.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
@@ -97,7 +98,7 @@ namespace PrinoVio.APISdk.ServiceAPI
                 statu.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
                 return statu;
             }
-            ResponseResult result = HttpRequestTools.SendRequestByGet(string.Format("{0}/extends/GetUserWeiXinSubscribeStatus.ashx?username={1}", PublicConst.GetHostDomainUrl(), sUserName), 15, true);
+            ResponseResult result = HttpRequestTools.SendRequestByGet(string.Format("{0}/extends/GetUserWeiXinSubscribeStatus.ashx?username={1}", PublicConst.GetHostDomainUrl(), EncodeUtils.UrlEncoding(sUserName)), 15, true);
             if (string.IsNullOrEmpty(result.ResponseData))
             {
                 if (result.CurrHttpStatuCode == HttpStatusCode.Found)
@@ -144,6 +145,7 @@ namespace PrinoVio.APISdk.ServiceAPI
                 }
                 LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", result.ResponseData));
                 statu2 = null;
+                return statu;
             }
             if (statu.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
