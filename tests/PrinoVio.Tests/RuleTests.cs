@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text;
 using PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt;
 using PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.implements;
 using PrinoVio.APISdk.Utils;
@@ -37,10 +38,11 @@ namespace PrinoVio.Tests
         [Fact]
         public void JsonConvertUtilReadsADataContractDictionary()
         {
-            var dict = new Dictionary<string, string> { { "color", "red" }, { "size", "10" } };
+            var dict = new Dictionary<string, string> { { "color", "red" }, { "size", "10" }, { "名字", "值" } };
             string json = JsonConvertUtil.SerializeObject(dict);
 
             Assert.StartsWith("[{\"Key\":", json);
+            Assert.Equal(json, JsonConvertUtil.SerializeObject(dict, Encoding.Unicode));
             Assert.Equal(dict, JsonConvertUtil.DeserializeObject<Dictionary<string, string>>(json));
         }
     }

@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using PrinoVio.APISdk.ComDefine;
 using PrinoVio.APISdk.EnumData;
 using PrinoVio.APISdk.ServiceAPI;
+using PrinoVio.APISdk.Utils;
 using Xunit;
 
 namespace PrinoVio.Tests
@@ -40,6 +43,27 @@ namespace PrinoVio.Tests
             var time = new ServerUtil().GetServerDateTime();
             Assert.Equal(Enum_ExcuteCode.Success, time.ExcuteCode);
             Assert.InRange(DateTime.Parse(time.ServerDateTime), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
+        public void SendRequestByGetForClientWithNoCheckTextReturnsTheAnswer()
+        {
+            var result = HttpRequestTools.SendRequestByGetForClient(StandIn.Url + "/CommonAPI/Time.ashx", 15, Encoding.UTF8, false, null);
+            Assert.InRange(DateTime.Parse(result.ResponseData), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
+        public void AMultipartPostKeepsTheEqualsSignsOfAValue()
+        {
+            using (var host = new StandIn(APIVersion.V1_Normal))
+            {
+                host.Com.Login("carol", "carol789", StandIn.SoftID, "");
+                string base64 = Base64Tool.EncodeBase64(JsonConvertUtil.SerializeObject(new Dictionary<string, string> { { "a", "1" } }));
+                Assert.EndsWith("=", base64);
+                string form = "username=carol&scenename=multipart&softid=1001&loginuid=" + host.Com.LoginUID + "&jsondata=" + base64;
+                new HttpRequestToolsV2().SendRequestByPost(new[] { StandIn.Url + "/SoftAttr/SetSceneUserData.ashx" }, 15, form, false);
+                Assert.Equal("1", host.Com.GetUserData("multipart").UserData["a"]);
+            }
         }
 
         [Fact]

@@ -59,7 +59,7 @@ namespace PrinoVio.APISdk.Utils
         {
             //1.准备默认的编码
             ResponseResult eFirstResult = SendRequest(URL, Timeout, "GET", null, null, eReadEncoding, bWithCookie);
-            if (eFirstResult != null && !string.IsNullOrEmpty(eFirstResult.ResponseData) && eFirstResult.ResponseData.IndexOf(sMustContainsIfNotNullForChangeEncoding) < 0)
+            if (eFirstResult != null && !string.IsNullOrEmpty(eFirstResult.ResponseData) && sMustContainsIfNotNullForChangeEncoding != null && eFirstResult.ResponseData.IndexOf(sMustContainsIfNotNullForChangeEncoding) < 0)
             {
                 #region 直接单线程处理
                 Encoding eEncodingObj;
@@ -185,7 +185,7 @@ namespace PrinoVio.APISdk.Utils
                         sSetCookieFromResponse = httpWebResponse.Headers.Get("Set-Cookie");
                         if (!string.IsNullOrEmpty(sSetCookieFromResponse))
                         {
-                            valideCookie = new CookieContainer();
+                            valideCookie = valideCookie ?? new CookieContainer();
                             valideCookie.SetCookies(new Uri(URL), sSetCookieFromResponse);
                         }
                     }

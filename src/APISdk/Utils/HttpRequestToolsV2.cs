@@ -65,7 +65,7 @@ namespace PrinoVio.APISdk.Utils
             dictRequestHeader["Accept-Language"] = "zh-cn";
             foreach (string sURL in URLArray)
             {
-                eResponseResult = this.SendRequest(sURL, "POST", 10, sPostData, Encoding.UTF8, Encoding.UTF8, false, dictRequestHeader, "*/*", sUserAgent, false, false, false, true);
+                eResponseResult = this.SendRequest(sURL, "POST", Timeout, sPostData, Encoding.UTF8, Encoding.UTF8, bWithCookie, dictRequestHeader, "*/*", sUserAgent, false, false, false, true);
                 if (!string.IsNullOrEmpty(eResponseResult.ResponseData))
                 {
                     return eResponseResult;
@@ -165,7 +165,7 @@ namespace PrinoVio.APISdk.Utils
                     List<string> k = sPostData.Split(new string[] { "&" }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     for (int i = 0; i < k.Count; i++)
                     {
-                        List<string> kv = k[i].Split(new char[] { '=' }).ToList();
+                        List<string> kv = k[i].Split(new char[] { '=' }, 2).ToList();
                         n.Add(kv[0], (kv.Count == 2 ? kv[1] : ""));
                     }
 
@@ -179,7 +179,7 @@ namespace PrinoVio.APISdk.Utils
                         postStream.Write(FormItemBytes, 0, FormItemBytes.Length);
                     }
 
-                    byte[] FootInfo = System.Text.Encoding.UTF8.GetBytes("\r\n" + objBoundary + "\r\n");
+                    byte[] FootInfo = System.Text.Encoding.UTF8.GetBytes(objBoundary + "--\r\n");
                     postStream.Write(FootInfo, 0, FootInfo.Length);
                     httpWebRequest.ContentLength = postStream.Length;
 
@@ -208,7 +208,7 @@ namespace PrinoVio.APISdk.Utils
                         }
                         if (!string.IsNullOrEmpty(sSetCookieFromResponse))
                         {
-                            valideCookie = new CookieContainer();
+                            valideCookie = valideCookie ?? new CookieContainer();
                             valideCookie.SetCookies(new Uri(URL), sSetCookieFromResponse);
                         }
                     }

@@ -203,7 +203,8 @@ namespace PrinoVio.APISdk.Utils
             string sEnCodeStr = "";
             if (eEncoding != null)
             {
-                sEnCodeStr = eEncoding.GetString(b);
+                // DataContractJsonSerializer writes UTF-8 bytes, whatever eEncoding is.
+                sEnCodeStr = Encoding.UTF8.GetString(b);
             }
             else
             {

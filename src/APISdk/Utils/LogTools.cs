@@ -60,6 +60,7 @@ namespace PrinoVio.APISdk.Utils
             string filePath = Path.Combine(GetCurrentAppPath(), "ErrorLog\\" + DateTime.Now.ToString("yyyyMMdd") + ".log");
             try
             {
+                Directory.CreateDirectory(Path.Combine(GetCurrentAppPath(), "ErrorLog"));
                 File.AppendAllText(filePath, "[" + DateTime.Now.ToString() + "]" + Msg + "\r\n");
             }
             catch
