@@ -378,7 +378,7 @@ namespace PrinoVio.Service
 
         private static void CheckOnlineFunc()
         {
-            int dangeCount = 0;	        //一种危险(网络不正常或其它意想不到的),客户端出现了多次情况，则判为退出
+            int dangeCount = 0;	        //一种危险(网络不正常或其它意想不到的),客户端连续出现了多次情况，则判为退出
             try
             {
                 dangeCount = 0;
@@ -390,6 +390,10 @@ namespace PrinoVio.Service
                         break;
                     }
                     Enum_ExcuteCode result = LoginService.Check(_LoginStatus.UserName, _LoginStatus.Password, _LoginStatus.SoftID, _LoginStatus.LoginUID);
+                    if (result == Enum_ExcuteCode.Success)
+                    {
+                        dangeCount = 0;
+                    }
                     if (result == Enum_ExcuteCode.Fail_Account_ValideAccountOrPwdFailure)
                     {
                         LoginService.OnLoginOut(EnumerationOutCauses.UserNameOrPasswordError);
