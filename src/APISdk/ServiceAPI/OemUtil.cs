@@ -15,11 +15,11 @@ namespace PrinoVio.APISdk.ServiceAPI
             string url = "";
             string sPageEncode = "";
             string sDeserialEncode = "";
-            OutputForOem oem = new OutputForOem();
+            OutputForOem output = new OutputForOem();
             if (string.IsNullOrEmpty(sVersionID) || (iSoftID < 0))
             {
-                oem.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
-                return oem;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Params_ParamsIsError;
+                return output;
             }
             url = $"{PublicConst.GetHostDomainUrl()}/CommonAPI/OEM.ashx?vid={sVersionID}&softid={iSoftID}";
             sPageEncode = GlobalConfig.GetPageEncode();
@@ -37,25 +37,25 @@ namespace PrinoVio.APISdk.ServiceAPI
             {
                 if (result.CurrHttpStatuCode == HttpStatusCode.Found)
                 {
-                    oem.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIRedirect;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIRedirect;
                 }
                 else if (result.CurrHttpStatuCode == HttpStatusCode.NotFound)
                 {
-                    oem.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPINotFound;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPINotFound;
                 }
                 else if (result.CurrHttpStatuCode == HttpStatusCode.ServiceUnavailable)
                 {
-                    oem.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIIsServerError;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIIsServerError;
                 }
                 else if (result.CurrHttpStatuCode == HttpStatusCode.RequestTimeout)
                 {
-                    oem.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPITimeOut;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPITimeOut;
                 }
                 else
                 {
-                    oem.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIException;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIException;
                 }
-                return oem;
+                return output;
             }
             if (GlobalConfig.IsBase64())
             {
@@ -70,55 +70,55 @@ namespace PrinoVio.APISdk.ServiceAPI
             }
             if (PublicConst.IsOtherPlatformError(result.ResponseData))
             {
-                oem.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIException;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIException;
                 LogTools.SaveLog("请求远程接口时遇到百度云加速错误");
-                return oem;
+                return output;
             }
             if (!result.ResponseData.Trim().StartsWith("{"))
             {
                 LogTools.SaveLog(string.Format("接口返回值【{0}】,格式错误，无法反序列化", result.ResponseData));
-                oem.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                return oem;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
+                return output;
             }
-            OutputForOem oem2 = null;
+            OutputForOem outputOem = null;
             try
             {
                 if (string.IsNullOrEmpty(sDeserialEncode) || (sDeserialEncode == "utf-8"))
                 {
-                    oem2 = JsonConvertUtil.DeserializeObject<OutputForOem>(result.ResponseData);
+                    outputOem = JsonConvertUtil.DeserializeObject<OutputForOem>(result.ResponseData);
                 }
                 else
                 {
                     Encoding encoding = EncodeUtils.GetCurrEncoding(sDeserialEncode);
-                    oem2 = JsonConvertUtil.DeserializeObject<OutputForOem>(result.ResponseData, encoding);
+                    outputOem = JsonConvertUtil.DeserializeObject<OutputForOem>(result.ResponseData, encoding);
                 }
             }
-            catch (Exception exception2)
+            catch (Exception ex)
             {
-                oem.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,错误消息:【{1}】,调试信息：【{2}】", new object[] { result.ResponseData, exception2.Message, exception2.StackTrace }));
-                oem2 = null;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,错误消息:【{1}】,调试信息：【{2}】", result.ResponseData, ex.Message, ex.StackTrace));
+                outputOem = null;
             }
-            if (oem.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
+            if (output.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
                 LogTools.SaveLog("接口返回值不为空，但反序列化失败(1)");
-                return oem;
+                return output;
             }
-            if (oem2 == null)
+            if (outputOem == null)
             {
                 LogTools.SaveLog("接口返回值不为空，但反序列化失败(2)");
-                oem.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                return oem;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
+                return output;
             }
-            if (!string.IsNullOrEmpty(oem2.RespTime))
+            if (!string.IsNullOrEmpty(outputOem.RespTime))
             {
-                DateTime minValue = DateTime.MinValue;
-                if (DateTime.TryParse(oem2.RespTime, out minValue))
+                DateTime dRespTime = DateTime.MinValue;
+                if (DateTime.TryParse(outputOem.RespTime, out dRespTime))
                 {
-                    SSLAPICore.ServerTime = minValue;
+                    SSLAPICore.ServerTime = dRespTime;
                 }
             }
-            return oem2;
+            return outputOem;
         }
     }
 }

@@ -140,7 +140,7 @@ namespace PrinoVio.APISdk.ServiceAPI
             }
             catch (Exception exception)
             {
-                LogTools.SaveLog(string.Format("序列化(username={0},SceneName={1},SoftID={2})的用户配置信息时失败,ErrorMsg={3}", new object[] { sUserName, sSceneName, iSoftSeriesID, exception.Message }));
+                LogTools.SaveLog(string.Format("序列化(username={0},SceneName={1},SoftID={2})的用户配置信息时失败,ErrorMsg={3}", sUserName, sSceneName, iSoftSeriesID, exception.Message));
             }
             if (string.IsNullOrEmpty(sJson))
             {
@@ -182,7 +182,7 @@ namespace PrinoVio.APISdk.ServiceAPI
             {
                 data = JsonConvertUtil.DeserializeObject<OutputForSetUserData>(result.ResponseData);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
                 data.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                 LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", result.ResponseData));

@@ -10,72 +10,72 @@ namespace PrinoVio.APISdk.ServiceAPI
     {
         public static OutputForNewOem GetNewOem(string oldoem, int iSoftID)
         {
-            OutputForNewOem local = new OutputForNewOem();
+            OutputForNewOem output = new OutputForNewOem();
             ResponseResult result = HttpRequestTools.SendRequestByGet(string.Format("{0}/UpdateSystem/GetNewOemKey.ashx?oldkey={1}&softid={2}", PublicConst.GetHostDomainUrl(), oldoem, iSoftID), 15, true);
             if (!string.IsNullOrEmpty(result.ResponseData))
             {
-                OutputForNewOem oem2;
+                OutputForNewOem outputNewOem;
                 if (result.ResponseData.IndexOf("{") < 0)
                 {
-                    local.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                    return local;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
+                    return output;
                 }
                 try
                 {
-                    oem2 = JsonConvertUtil.DeserializeObject<OutputForNewOem>(result.ResponseData);
+                    outputNewOem = JsonConvertUtil.DeserializeObject<OutputForNewOem>(result.ResponseData);
                 }
                 catch (Exception exception)
                 {
-                    local.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                     LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", result.ResponseData));
-                    oem2 = null;
+                    outputNewOem = null;
                 }
-                if (local.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
+                if (output.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
                 {
-                    return local;
+                    return output;
                 }
-                if (oem2 == null)
+                if (outputNewOem == null)
                 {
-                    local.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                    return local;
+                    output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
+                    return output;
                 }
-                if (oem2.ExcuteCode == Enum_ExcuteCode.Success)
+                if (outputNewOem.ExcuteCode == Enum_ExcuteCode.Success)
                 {
-                    if (string.IsNullOrEmpty(oem2.NewOem))
+                    if (string.IsNullOrEmpty(outputNewOem.NewOem))
                     {
-                        oem2.NewOem = "553ef1349aa9e82922a664f5c7adfaac";
+                        outputNewOem.NewOem = "553ef1349aa9e82922a664f5c7adfaac";
                     }
-                    return oem2;
+                    return outputNewOem;
                 }
-                local.ExcuteCode = oem2.ExcuteCode;
-                return local;
+                output.ExcuteCode = outputNewOem.ExcuteCode;
+                return output;
             }
             if (result.CurrHttpStatuCode == HttpStatusCode.Found)
             {
-                local.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIRedirect;
-                return local;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIRedirect;
+                return output;
             }
             if (result.CurrHttpStatuCode == HttpStatusCode.NotFound)
             {
-                local.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPINotFound;
-                return local;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPINotFound;
+                return output;
             }
             if (result.CurrHttpStatuCode == HttpStatusCode.ServiceUnavailable)
             {
-                local.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIIsServerError;
-                return local;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIIsServerError;
+                return output;
             }
             if (result.CurrHttpStatuCode == HttpStatusCode.RequestTimeout)
             {
-                local.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPITimeOut;
-                return local;
+                output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPITimeOut;
+                return output;
             }
-            local.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIException;
-            if (string.IsNullOrEmpty(local.NewOem))
+            output.ExcuteCode = Enum_ExcuteCode.Fail_Client_RequestAPIException;
+            if (string.IsNullOrEmpty(output.NewOem))
             {
-                local.NewOem = "553ef1349aa9e82922a664f5c7adfaac";
+                output.NewOem = "553ef1349aa9e82922a664f5c7adfaac";
             }
-            return local;
+            return output;
         }
     }
 }
