@@ -100,13 +100,13 @@ namespace PrinoVio.APISdk.ServerAPIV2
                 {
                     result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                 }
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,异常信息={1}", (object)data, e.StackTrace + e.Message));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,异常信息={1}", data, e.StackTrace + e.Message));
                 return result;
             }
             if (result.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError || output == null)
             {
                 string errorInfo = output == null ? "" : string.Format("des={0},err={1}", output.Description, output.ErrorMsg);
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败, 错误描述={1}", (object)data, (object)errorInfo));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败, 错误描述={1}", data, errorInfo));
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                 return result;
             }
@@ -207,7 +207,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
             catch (Exception)
             {
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", (object)data));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", data));
             }
             if (result.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
@@ -287,7 +287,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
             catch (Exception)
             {
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", (object)data));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", data));
             }
             if (result.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
@@ -369,12 +369,12 @@ namespace PrinoVio.APISdk.ServerAPIV2
             catch (Exception e)
             {
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,异常消息={1}", (object)data, e.StackTrace + e.Message));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败,异常消息={1}", data, e.StackTrace + e.Message));
             }
             if (output == null || result.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", (object)data));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", data));
                 return result;
             }
             var checkResp = SSLAPICore.CheckAPIRespData(output);
@@ -443,7 +443,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
             catch (Exception)
             {
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", (object)data));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", data));
             }
             if (result.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
             {
@@ -521,7 +521,7 @@ namespace PrinoVio.APISdk.ServerAPIV2
             catch (Exception)
             {
                 result.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
-                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", (object)data));
+                LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", data));
             }
             if (output == null)
             {

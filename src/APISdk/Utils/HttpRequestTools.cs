@@ -68,7 +68,7 @@ namespace PrinoVio.APISdk.Utils
                     //先挑选不同的编码迅速的找一遍
                     eEncodingObj = EncodeUtils.GetCurrEncoding(sEncodingName);
                     //后台做锁，防止，多线程的问题
-                    if ((object)eEncodingObj != (object)eReadEncoding)
+                    if (eEncodingObj != eReadEncoding)
                     {
                         //锁定
                         lock (lockObj)
