@@ -161,20 +161,20 @@ namespace PrinoVio.APISdk.Utils
                     string Header = objBoundary + "\r\n" +
                                     "Content-Disposition: form-data; name=\"{0}\";\r\n\r\n" +
                                     "{1}\r\n";
-                    System.Collections.Specialized.NameValueCollection n = new System.Collections.Specialized.NameValueCollection();
-                    List<string> k = sPostData.Split(new string[] { "&" }, StringSplitOptions.RemoveEmptyEntries).ToList();
-                    for (int i = 0; i < k.Count; i++)
+                    System.Collections.Specialized.NameValueCollection postFields = new System.Collections.Specialized.NameValueCollection();
+                    List<string> listPostItems = sPostData.Split(new string[] { "&" }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                    for (int i = 0; i < listPostItems.Count; i++)
                     {
-                        List<string> kv = k[i].Split(new char[] { '=' }, 2).ToList();
-                        n.Add(kv[0], (kv.Count == 2 ? kv[1] : ""));
+                        List<string> kv = listPostItems[i].Split(new char[] { '=' }, 2).ToList();
+                        postFields.Add(kv[0], (kv.Count == 2 ? kv[1] : ""));
                     }
 
 
 
-                    foreach (string Key in n.Keys)
+                    foreach (string Key in postFields.Keys)
                     {
                         // 字段开始
-                        string FormItem = string.Format(Header, Key, (n[Key]));
+                        string FormItem = string.Format(Header, Key, (postFields[Key]));
                         byte[] FormItemBytes = System.Text.Encoding.UTF8.GetBytes(FormItem);
                         postStream.Write(FormItemBytes, 0, FormItemBytes.Length);
                     }

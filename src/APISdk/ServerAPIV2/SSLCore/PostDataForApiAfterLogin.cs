@@ -14,9 +14,9 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore
         /// </summary>
         internal string[] UrlArray;
         internal static PostDataForApiAfterLogin BuildPostData(string sPostRelateUrl, string sPostParams,
-            string sUserName, string iSoftID, string sClientKey)
+            string sUserName, string sSoftID, string sClientKey)
         {
-            if (string.IsNullOrEmpty(sPostParams) || string.IsNullOrEmpty(sPostRelateUrl) || string.IsNullOrEmpty(sUserName) || string.IsNullOrEmpty(iSoftID))
+            if (string.IsNullOrEmpty(sPostParams) || string.IsNullOrEmpty(sPostRelateUrl) || string.IsNullOrEmpty(sUserName) || string.IsNullOrEmpty(sSoftID))
             {
                 return null;
             }
@@ -27,7 +27,7 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore
             arrUrlArray = PublicConst.GetHostDomainUrlArray(sPostRelateUrl);
             sReqData = SSLAPICore.SymmetricEncrypt(sPostParams, sClientKey);
             sReqData = Utils.EncodeUtils.UrlEncoding(sReqData);
-            sPostData = string.Format("reqdata={0}&username={1}&softid={2}&pl={3}", sReqData, Utils.EncodeUtils.UrlEncoding(sUserName), iSoftID,SSLAPICore.GetLanguageType().GetHashCode());
+            sPostData = string.Format("reqdata={0}&username={1}&softid={2}&pl={3}", sReqData, Utils.EncodeUtils.UrlEncoding(sUserName), sSoftID,SSLAPICore.GetLanguageType().GetHashCode());
             return new PostDataForApiAfterLogin() { PostData = sPostData,UrlArray=arrUrlArray};
         }
     }

@@ -28,10 +28,10 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore
         /// </summary>
         internal string[] UrlArray;
         internal static PostDataForApiBeforeLogin BuildPostData(string sPostRelateUrl, string sPostParams,
-            string sUserName, string sPassWord, string iSoftID, string sDeviceCode)
+            string sUserName, string sPassWord, string sSoftID, string sDeviceCode)
         {
             if (string.IsNullOrEmpty(sPostParams) || string.IsNullOrEmpty(sPostRelateUrl) || string.IsNullOrEmpty(sUserName) || string.IsNullOrEmpty(sPassWord)
-                || string.IsNullOrEmpty(iSoftID) || string.IsNullOrEmpty(sDeviceCode))
+                || string.IsNullOrEmpty(sSoftID) || string.IsNullOrEmpty(sDeviceCode))
             {
                 return null;
             }
@@ -45,8 +45,8 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore
             LanguageType eLangType = SSLAPICore.GetLanguageType();
             UkeyEncryptType eUkeyType = SSLAPICore.GetUkeyEncryptType();
             arrUrlArray = PublicConst.GetHostDomainUrlArray(sPostRelateUrl);
-            sClientKey = SSLAPICore.CreateClientKey(sUserName, sPassWord, iSoftID.ToString());
-            sServerKey = SSLAPICore.CreateServerKey(sClientKey, sUserName, iSoftID.ToString(), eLangType);
+            sClientKey = SSLAPICore.CreateClientKey(sUserName, sPassWord, sSoftID);
+            sServerKey = SSLAPICore.CreateServerKey(sClientKey, sUserName, sSoftID, eLangType);
             sReqData = SSLAPICore.SymmetricEncrypt(sPostParams, sClientKey);
             sReqData = EncodeUtils.UrlEncoding(sReqData);
 

@@ -28,15 +28,15 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.AsymmetricEncrypt.AsymmetricEncryp
                 LogTools.SaveLog(string.Format("未找到{0}文件", GetRSAJsFileName()));
                 return string.Empty;
             }
-            MSScriptControl.ScriptControlClass vbs = new MSScriptControl.ScriptControlClass();
-            vbs.Language = "javascript";
-            vbs.AddCode(RSAJsDefine);
+            MSScriptControl.ScriptControlClass scriptControl = new MSScriptControl.ScriptControlClass();
+            scriptControl.Language = "javascript";
+            scriptControl.AddCode(RSAJsDefine);
             string sRet = "";
             object objScr = null;
             try
             {
                 object[] runArgs = new object[] { sInput };
-                objScr = vbs.Run("RSAEncrypt", ref runArgs);
+                objScr = scriptControl.Run("RSAEncrypt", ref runArgs);
                 if (objScr != null)
                 {
                     sRet = objScr.ToString();

@@ -97,11 +97,11 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.SymmetricEncrypts
                 toDecrypt = toDecrypt.Replace(" ", "+");
                 byte[] keyArray = Encoding.UTF8.GetBytes(key);
                 byte[] ivArray = Encoding.UTF8.GetBytes(iv);
-                byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+                byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
                 var rDel = GetMod(keyArray, ivArray);
 
                 ICryptoTransform cTransform = rDel.CreateDecryptor();
-                byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+                byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
 
                 rDel.Clear();
                 return Encoding.UTF8.GetString(resultArray);

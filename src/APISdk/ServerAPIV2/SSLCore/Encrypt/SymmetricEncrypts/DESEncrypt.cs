@@ -30,15 +30,15 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.SymmetricEncrypts
                 {
                     return "";
                 }
-                DESCryptoServiceProvider rijnadael = new DESCryptoServiceProvider();
-                rijnadael.Key = Encoding.ASCII.GetBytes(key.Substring(0, 8));
-                rijnadael.IV = Encoding.ASCII.GetBytes(key.Substring(0, 8));
+                DESCryptoServiceProvider des = new DESCryptoServiceProvider();
+                des.Key = Encoding.ASCII.GetBytes(key.Substring(0, 8));
+                des.IV = Encoding.ASCII.GetBytes(key.Substring(0, 8));
 
                 byte[] utf8ByteArr = Encoding.UTF8.GetBytes(str);
 
                 //Translates our text value into a byte array.  
                 MemoryStream memoryStream = new MemoryStream();
-                CryptoStream cryptoStream = new CryptoStream(memoryStream, rijnadael.CreateEncryptor(), CryptoStreamMode.Write);
+                CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateEncryptor(), CryptoStreamMode.Write);
 
                 //Used to stream the data in and out of the CryptoStream.  
                 cryptoStream.Write(utf8ByteArr, 0, utf8ByteArr.Length);
@@ -54,7 +54,7 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.SymmetricEncrypts
 
                 if (cryptoStream != null) { cryptoStream.Dispose(); }
                 if (memoryStream != null) { memoryStream.Dispose(); }
-                if (rijnadael != null) { rijnadael.Dispose(); }
+                if (des != null) { des.Dispose(); }
 
                 return builder.ToString();
             }
@@ -81,9 +81,9 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.SymmetricEncrypts
                 {
                     return "";
                 }
-                DESCryptoServiceProvider rijnadael = new DESCryptoServiceProvider();
-                rijnadael.Key = Encoding.ASCII.GetBytes(key.Substring(0, 8));
-                rijnadael.IV = Encoding.ASCII.GetBytes(key.Substring(0, 8));
+                DESCryptoServiceProvider des = new DESCryptoServiceProvider();
+                des.Key = Encoding.ASCII.GetBytes(key.Substring(0, 8));
+                des.IV = Encoding.ASCII.GetBytes(key.Substring(0, 8));
 
 
                 byte[] byteArray = new byte[str.Length / 2];
@@ -95,7 +95,7 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.SymmetricEncrypts
 
                 //Translates our encrypted text into a byte array.  
                 MemoryStream memoryStream = new MemoryStream();
-                CryptoStream cryptoStream = new CryptoStream(memoryStream, rijnadael.CreateDecryptor(), CryptoStreamMode.Write);
+                CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateDecryptor(), CryptoStreamMode.Write);
 
                 //Used to stream the data in and out of the CryptoStream.  
                 cryptoStream.Write(byteArray, 0, byteArray.Length);
@@ -103,7 +103,7 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.Encrypt.SymmetricEncrypts
 
                 if (cryptoStream != null) { cryptoStream.Dispose(); }
                 if (memoryStream != null) { memoryStream.Dispose(); }
-                if (rijnadael != null) { rijnadael.Dispose(); }
+                if (des != null) { des.Dispose(); }
 
                 return Encoding.UTF8.GetString(memoryStream.ToArray());
             }
