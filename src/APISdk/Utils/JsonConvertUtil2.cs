@@ -14,8 +14,7 @@ namespace PrinoVio.APISdk.Utils
             {
                 return default(T);
             }
-            var objByNew = JsonConvert.DeserializeObject<T>(sJsonString);
-            return objByNew;
+            return JsonConvert.DeserializeObject<T>(sJsonString);
         }
         public static string SerializeObject<T>(T eData)
         {

@@ -8,15 +8,12 @@ namespace PrinoVio.APISdk.Utils
     {
         public static string ReadAll(string sFileName, Encoding theEncoding)
         {
-            System.Text.Encoding eCoding = theEncoding;
-
-            string sFilePath = sFileName;
             string sFileContent = "";
-            if (!File.Exists(sFilePath))
+            if (!File.Exists(sFileName))
             {
                 return sFileContent;
             }
-            using (StreamReader sr = new StreamReader(sFilePath, eCoding))
+            using (StreamReader sr = new StreamReader(sFileName, theEncoding))
             {
                 sFileContent = sr.ReadToEnd();
                 sr.Close();
