@@ -88,11 +88,11 @@ namespace PrinoVio.APISdk.ServerAPIV2.SSLCore.AsymmetricEncrypt.AsymmetricEncryp
 
             if (string.IsNullOrEmpty(RSAJsDefine))
             {
-                ResponseResult sRR = HttpRequestTools.SendRequestByGet(PublicConst.GetHostDomainUrlArray(RSAJsUrl), 15, false);
-                if (sRR.CurrHttpStatuCode == HttpStatusCode.OK)
+                ResponseResult httpResult = HttpRequestTools.SendRequestByGet(PublicConst.GetHostDomainUrlArray(RSAJsUrl), 15, false);
+                if (httpResult.CurrHttpStatuCode == HttpStatusCode.OK)
                 {
-                    RSAJsDefine = sRR.ResponseData;
-                    TxtUtils.WriteDataByOverite(sFile, sRR.ResponseData);
+                    RSAJsDefine = httpResult.ResponseData;
+                    TxtUtils.WriteDataByOverite(sFile, httpResult.ResponseData);
                 }
             }
         }
