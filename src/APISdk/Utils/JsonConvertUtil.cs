@@ -194,23 +194,8 @@ namespace PrinoVio.APISdk.Utils
         }
         public static string SerializeObject<T>(T eData,Encoding eEncoding)
         {
-            DataContractJsonSerializer SerObj = new DataContractJsonSerializer(typeof(T));
-            Stream stream = new MemoryStream();
-            SerObj.WriteObject(stream, eData);
-            byte[] b = new byte[stream.Length];
-            stream.Position = 0;
-            stream.Read(b, 0, (int)stream.Length);
-            string sEnCodeStr = "";
-            if (eEncoding != null)
-            {
-                // DataContractJsonSerializer writes UTF-8 bytes, whatever eEncoding is.
-                sEnCodeStr = Encoding.UTF8.GetString(b);
-            }
-            else
-            {
-                sEnCodeStr = Encoding.UTF8.GetString(b);
-            }
-            return sEnCodeStr;
+            // DataContractJsonSerializer writes UTF-8 bytes, whatever eEncoding is.
+            return SerializeObject(eData);
         }
     }
 }
