@@ -66,7 +66,6 @@ namespace PrinoVio.APISdk.ServiceAPI
                     output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                 }
                 LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", result.ResponseData));
-                outputStatu = null;
                 return output;
             }
             if (output.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
@@ -144,7 +143,6 @@ namespace PrinoVio.APISdk.ServiceAPI
                     output.ExcuteCode = Enum_ExcuteCode.Fail_Inner_DeSerializeError;
                 }
                 LogTools.SaveLog(string.Format("对接口返回结果【{0}】反序列化失败", result.ResponseData));
-                outputStatu = null;
                 return output;
             }
             if (output.ExcuteCode == Enum_ExcuteCode.Fail_Inner_DeSerializeError)
